@@ -5,9 +5,6 @@ using Xunit;
 
 namespace Plugin.Sdk.Wpf.Tests;
 
-/// <summary>
-/// Navigate through a real DialogService and Autofac container, with this class as the screen.
-/// </summary>
 public class DialogServiceTests : IScreen
 {
     public RoutingState Router { get; } = new();
@@ -24,9 +21,6 @@ public class DialogServiceTests : IScreen
         Assert.Same(viewModel, Router.GetCurrentViewModel());
     }
 
-    /// <summary>
-    /// A routable view model that takes a named parameter and its screen.
-    /// </summary>
     public class PageViewModel(string name, IScreen hostScreen) : ReactiveObject, IRoutableViewModel
     {
         public string UrlPathSegment => name;
