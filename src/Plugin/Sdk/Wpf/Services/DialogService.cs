@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using Autofac;
-using Autofac.Core;
 using Plugin.Sdk.Wpf.Dialogs.Diagnostics.Models;
 using Plugin.Sdk.Wpf.Enums;
 using Plugin.Sdk.Wpf.Interfaces;
@@ -25,14 +24,13 @@ public class DialogService(IContainer container, string frontProcessName) : IDia
     public IContainer Container { get; } = container;
 
     public T Navigate<T>(IScreen screen, params NamedParameter[] parameters) where T : IRoutableViewModel =>
-        Navigate<T>(screen.Router, parameters.Append<Parameter>(TypedParameter.From(screen)));
+        Navigate(screen.Router, Container.Resolve<T>([.. parameters, TypedParameter.From(screen)]));
 
     public T Navigate<T>(RoutingState router, params NamedParameter[] parameters) where T : IRoutableViewModel =>
-        Navigate<T>(router, parameters.AsEnumerable<Parameter>());
+        Navigate(router, Container.Resolve<T>(parameters));
 
-    private T Navigate<T>(RoutingState router, IEnumerable<Parameter> parameters) where T : IRoutableViewModel
+    private static T Navigate<T>(RoutingState router, T viewModel) where T : IRoutableViewModel
     {
-        var viewModel = Container.Resolve<T>(parameters);
         router.Navigate.Execute(viewModel).Subscribe();
         return viewModel;
     }
@@ -105,59 +103,64 @@ public class DialogService(IContainer container, string frontProcessName) : IDia
     public void ShowWait(string title, string description, string cancelButtonText, Func<bool> isComplete,
         Action onCancel, Action onComplete)
     {
-        var completed = false;
-        var progress = new ProgressBar { IsIndeterminate = true, Height = 8 };
+        var progress = new ProgressBar { IsIndeterminate = true };
         var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(300) };
-        timer.Tick += (_, _) =>
-        {
-            if (!isComplete()) return;
-            completed = true;
-            Window.GetWindow(progress)?.Close();
-        };
+        timer.Tick += (_, _) => { if (isComplete()) Window.GetWindow(progress)?.Close(); };
         timer.Start();
-        ShowMessage(title, description, progress, cancelButtonText);
+        var cancelled = ShowMessage(title, description, progress, cancelButtonText) || !isComplete();
         timer.Stop();
-        (completed ? onComplete : onCancel)();
+        (cancelled ? onCancel : onComplete)();
     }
 
     public string ShowKeyboard(string description, string? initString, int maxLength,
-        InputPresenterType presenterType) => ShowInput(description, initString, maxLength, 9,
+        InputPresenterType presenterType) => ShowInput(description, initString, maxLength, presenterType, 9,
         "1234567890ЁЙЦУКЕНГШЩЗХЪФЫВАПРОЛДЖЭЯЧСМИТЬБЮ ←".Select(char.ToString));
 
     public string ShowNumpad(string description, string? initString, int maxLength, InputPresenterType presenterType,
-        string? specSymLeft, string? specSymRight) => ShowInput(description, initString, maxLength, 3,
+        string? specSymLeft, string? specSymRight) => ShowInput(description, initString, maxLength, presenterType, 3,
         ["7", "8", "9", "4", "5", "6", "1", "2", "3", specSymLeft, "0", specSymRight, "←"]);
 
-    private static string ShowInput(string description, string? initString, int maxLength, int columns,
-        IEnumerable<string?> keys)
+    private static string ShowInput(string description, string? initString, int maxLength,
+        InputPresenterType presenterType, int columns, IEnumerable<string?> keys)
     {
         var text = initString ?? "";
-        var display = new TextBlock { Text = text, FontSize = 24 };
+        var display = new TextBlock { Text = Present(presenterType, text) };
         var grid = new WrapPanel { Width = columns * 48 };
         foreach (var key in keys)
         {
             var button = new Button { Content = key, Width = 48, Height = 48, IsEnabled = key != null };
-            button.Click += (_, _) => display.Text = text = key == "←"
-                ? text.Substring(0, Math.Max(text.Length - 1, 0)) : text.Length < maxLength ? text + key : text;
+            button.Click += (_, _) => display.Text = Present(presenterType, text = key == "←"
+                ? text.Substring(0, Math.Max(text.Length - 1, 0)) : text.Length < maxLength ? text + key : text);
             grid.Children.Add(button);
         }
         return ShowMessage("", description, new StackPanel { Children = { display, grid } }, "OK")
             ? text : initString ?? "";
     }
 
+    private static string Present(InputPresenterType presenterType, string text) => presenterType switch
+    {
+        InputPresenterType.Password or InputPresenterType.PinCode => new string('*', text.Length),
+        InputPresenterType.PhoneNumber => ApplyPattern(text, "+# (###) ###-##-##"),
+        InputPresenterType.Date => ApplyPattern(text, "##.##.####"),
+        _ => text
+    };
+
+    private static string ApplyPattern(string text, string pattern)
+    {
+        var index = 0;
+        return string.Concat(pattern.TakeWhile(_ => index < text.Length)
+            .Select(symbol => symbol == '#' ? text[index++] : symbol));
+    }
+
     private static bool ShowMessage(string title, string description, UIElement? content, params string[] buttons)
     {
-        var window = new Window
-        {
-            Title = title, SizeToContent = SizeToContent.WidthAndHeight,
-            WindowStartupLocation = WindowStartupLocation.CenterScreen
-        };
-        var panel = new StackPanel { Margin = new Thickness(16), Children = { new TextBlock { Text = description } } };
+        var window = new Window { Title = title, SizeToContent = SizeToContent.WidthAndHeight };
+        var panel = new StackPanel { Children = { new TextBlock { Text = description } } };
         if (content != null) panel.Children.Add(content);
         var buttonRow = new StackPanel { Orientation = Orientation.Horizontal };
         foreach (var text in buttons)
         {
-            var button = new Button { Content = text, Margin = new Thickness(4) };
+            var button = new Button { Content = text };
             button.Click += (_, _) => window.DialogResult = button == buttonRow.Children[0];
             buttonRow.Children.Add(button);
         }
@@ -166,9 +169,6 @@ public class DialogService(IContainer container, string frontProcessName) : IDia
         return window.ShowDialog() == true;
     }
 
-    /// <summary>
-    /// The router of a window that Show or ShowDialog opens.
-    /// </summary>
     private class HostScreen : IScreen
     {
         public RoutingState Router { get; } = new();
